@@ -17,6 +17,7 @@ public class MagicFix : MonoBehaviour {
 		  // sinks by off along the new up. With no hit, nothing changes.
 		  if (Physics.Raycast(transform.position , Vector3.down, out hit ,Mathf.Infinity, canBuildLayers.value))
 			{              
+				transform.position = hit.point;
 				transform.rotation = Quaternion.FromToRotation(Vector3.up, hit.normal);
 				transform.position -= transform.up * off;  
 

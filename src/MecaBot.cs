@@ -1,0 +1,5 @@
+using UnityEngine;
+
+//le controle du bot, active par MyPlayer et Pupette.
+public class MecaBot : MonoBehaviour {
+}

@@ -1,0 +1,4 @@
+//les sons de Sonman.
+public enum Sonnore {
+    sonhit
+}

@@ -1,0 +1,4 @@
+//les tags des points d'apparition de AutoEvent.
+public enum Tagg {
+    Respawn
+}

@@ -1,0 +1,2 @@
+// Stand-in for DOTween's namespace: only a using line names it.
+namespace DG.Tweening { }
