@@ -136,6 +136,17 @@ namespace RootMotion.Demos
                     meca.SetFloat("Vertical" , UnityEngine.Random.Range(-1f,1f));
             }
 
+        //reprend l'observation retirée par OnDisable (Start ne repasse pas).
+        void OnEnable()
+        {
+            if (puppet != null)
+            {
+                puppet.OnCollisionImpulse += OnCollisionImpulse;
+            }
+
+            if (puppet != null) puppet.OnPostMuscleCollision += OnMuscleCollision;
+        }
+
         void OnDisable()
         {
             if (puppet != null)
