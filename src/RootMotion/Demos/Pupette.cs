@@ -142,9 +142,8 @@ namespace RootMotion.Demos
             if (puppet != null)
             {
                 puppet.OnCollisionImpulse += OnCollisionImpulse;
+                puppet.OnPostMuscleCollision += OnMuscleCollision;
             }
-
-            if (puppet != null) puppet.OnPostMuscleCollision += OnMuscleCollision;
         }
 
         void OnDisable()
