@@ -13,7 +13,7 @@ public class AutoEvent : MonoBehaviour
     void Start()
     {
 
-        // One looping coroutine runs per option, and the option index is passed as the wait
+        // One looping coroutine runs per option, and the option index is passed as its
         // argument.
         for (int i = 0; i < op.Count; i++)
         {
@@ -23,32 +23,32 @@ public class AutoEvent : MonoBehaviour
     //tick aleatoire entre x et y.
     //en fonction du tag cherche le tag et crée un object.
     //LOOP
-    public IEnumerator routine(int wait)
+    public IEnumerator routine(int index)
     {
 
         // The initial delay applies only once because it is zeroed afterwards. Each later cycle
         // waits a random time between auto.x and auto.y.
-        yield return new WaitForSeconds(op[wait].wait);
-        op[wait].wait =0f;
-        float tt = Random.Range(op[wait].auto.x, op[wait].auto.y);
-        yield return new WaitForSeconds(tt);
+        yield return new WaitForSeconds(op[index].wait);
+        op[index].wait =0f;
+        float delay = Random.Range(op[index].auto.x, op[index].auto.y);
+        yield return new WaitForSeconds(delay);
 
 
-        op[wait].eve.Invoke();
+        op[index].eve.Invoke();
 
         // The next cycle is started before spawning, so a spawn error does not stop the loop.
-        StartCoroutine("routine" , wait);
+        StartCoroutine("routine" , index);
 
-        if (op[wait].obj != null && op[wait].obj.Length > 0)
+        if (op[index].obj != null && op[index].obj.Length > 0)
         {
             // The tag name is the enum name of tt. The spawn is skipped when no object carries
             // that tag.
-            string t = System.Enum.GetName(typeof(Tagg), op[wait].tt);
+            string tagName = System.Enum.GetName(typeof(Tagg), op[index].tt);
 
-       if(GameObject.FindGameObjectsWithTag(t).Length > 0){
-             GameObject[] spawnpoints =  GameObject .FindGameObjectsWithTag(t);
+       if(GameObject.FindGameObjectsWithTag(tagName).Length > 0){
+             GameObject[] spawnpoints =  GameObject .FindGameObjectsWithTag(tagName);
        
-            easy.me.Create_new(op[wait].obj[Random.Range(0 , op[wait].obj.Length)]  , spawnpoints[Random.Range(0 , spawnpoints.Length)].transform);
+            easy.me.Create_new(op[index].obj[Random.Range(0 , op[index].obj.Length)]  , spawnpoints[Random.Range(0 , spawnpoints.Length)].transform);
        }
         }
 
