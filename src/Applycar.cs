@@ -26,8 +26,8 @@ public class Applycar : MonoBehaviour {
 		create (body);
 	}
 	public void all(){
-		foreach (GameObject tt in bodys) {
-			create (tt);
+		foreach (GameObject model in bodys) {
+			create (model);
 		}
 	}
 	/// <summary>
@@ -35,38 +35,38 @@ public class Applycar : MonoBehaviour {
 	/// s-fields, and every Find call throws if a path is missing.
 	/// </summary>
 	public void create(GameObject o){
-		GameObject aa = (GameObject)Instantiate (car);
-		GameObject bb = (GameObject)Instantiate (o);
+		GameObject new_car = Instantiate (car);
+		GameObject new_body = Instantiate (o);
 
-		GameObject tr_b = aa.transform.Find ("body").gameObject;
-		aa.name = o.name;
-		roue_Bd = aa.transform.Find ("suspensionFL/wheel/rim/tire").gameObject;
-		roue_Bg = aa.transform.Find ("suspensionRR/wheel/rim/tire").gameObject;
-		roue_Ad = aa.transform.Find ("suspensionFR/wheel/rim/tire").gameObject;
-		roue_Ag = aa.transform.Find ("suspensionRL/wheel/rim/tire").gameObject;
+		GameObject car_body = new_car.transform.Find ("body").gameObject;
+		new_car.name = o.name;
+		roue_Bd = new_car.transform.Find ("suspensionFL/wheel/rim/tire").gameObject;
+		roue_Bg = new_car.transform.Find ("suspensionRR/wheel/rim/tire").gameObject;
+		roue_Ad = new_car.transform.Find ("suspensionFR/wheel/rim/tire").gameObject;
+		roue_Ag = new_car.transform.Find ("suspensionRL/wheel/rim/tire").gameObject;
 
 		// The body is placed under the car's body node using vv, vr and vs as local position,
 		// rotation and scale.
-		bb.transform.parent = tr_b.transform;
-		bb.transform.localPosition = vv;
-		bb.transform.localEulerAngles = vr;
-		bb.transform.localScale = vs;
+		new_body.transform.parent = car_body.transform;
+		new_body.transform.localPosition = vv;
+		new_body.transform.localEulerAngles = vr;
+		new_body.transform.localScale = vs;
 
 
 
 
-		GameObject susp_fl = aa.transform.Find ("suspensionFL").gameObject;
-		GameObject susp_rr = aa.transform.Find ("suspensionRR").gameObject;
-		GameObject susp_fr = aa.transform.Find ("suspensionFR").gameObject;
-		GameObject susp_rl = aa.transform.Find ("suspensionRL").gameObject;
+		GameObject susp_fl = new_car.transform.Find ("suspensionFL").gameObject;
+		GameObject susp_rr = new_car.transform.Find ("suspensionRR").gameObject;
+		GameObject susp_fr = new_car.transform.Find ("suspensionFR").gameObject;
+		GameObject susp_rl = new_car.transform.Find ("suspensionRL").gameObject;
 
 
 
-		GameObject rou_fl = bb.transform.Find (sroue_Bd).gameObject;
-		GameObject rou_rr = bb.transform.Find (sroue_Bg).gameObject;
-		GameObject rou_fr = bb.transform.Find (sroue_Ad).gameObject;
-		GameObject rou_rl = bb.transform.Find (sroue_Ag).gameObject;
-		Debug.Log (string.Empty + o.name);
+		GameObject rou_fl = new_body.transform.Find (sroue_Bd).gameObject;
+		GameObject rou_rr = new_body.transform.Find (sroue_Bg).gameObject;
+		GameObject rou_fr = new_body.transform.Find (sroue_Ad).gameObject;
+		GameObject rou_rl = new_body.transform.Find (sroue_Ag).gameObject;
+		Debug.Log (o.name);
 
 
 

@@ -16,19 +16,19 @@ namespace UnityEngine
         public static bool operator ==(Object a, Object b) => ReferenceEquals(a, b) || (a is null || a.destroyed) && (b is null || b.destroyed);
         public static bool operator !=(Object a, Object b) => !(a == b);
 
-        public static Object Instantiate(Object original)
+        public static T Instantiate<T>(T original) where T : Object
         {
-            Transform t = ((GameObject)original).transform;
+            Transform t = ((GameObject)(Object)original).transform;
             return Instantiate(original, t.position, t.rotation);
         }
 
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
-            GameObject copy = ((GameObject)original).Copy();
+            GameObject copy = ((GameObject)(Object)original).Copy();
             copy.transform.position = position;
             copy.transform.rotation = rotation;
             if (copy.activeInHierarchy) copy.Live(true);
-            return copy;
+            return (T)(Object)copy;
         }
 
         // The object goes at the start of the first frame that is t seconds on.
