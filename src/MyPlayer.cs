@@ -77,11 +77,11 @@ if (ETCInput.GetButtonDown("CallMount"))
             easy.me.scriptboss = boss.GetComponent<info>();
             easy.me.boss = boss;
             easy.me.info = "FIGHT";
-            Vector3 hh = boss.transform.position;
-            hh.y = transform.position.y;
+            Vector3 target = boss.transform.position;
+            target.y = transform.position.y;
             transform.position += boss.transform.forward * 1.5f;
 
-            transform.LookAt(hh);
+            transform.LookAt(target);
 
 
 

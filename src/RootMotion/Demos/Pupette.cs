@@ -209,7 +209,7 @@ namespace RootMotion.Demos
         /// <summary>
         /// Ends the 0.3 s invulnerability window that OnMuscleCollision opens on the target.
         /// </summary>
-        public void aa(){
+        public void end_invu(){
             target.invu = false;
         }
         /// <summary>
@@ -225,7 +225,7 @@ namespace RootMotion.Demos
                 Debug.Log(transform.root.name + "Muscle" + mus.collision.transform.root.name + "ff "  + mus.collision.contacts[0].thisCollider.transform.root.name ); 
                 if(action.fast.atk && !target.invu){
                     target.invu = true;
-                    Invoke("aa" , 0.3f);
+                    Invoke("end_invu" , 0.3f);
                 action.fast.onetime = true;
                 //determine la puissance.
                 float linpact = mus.collision.relativeVelocity.magnitude;
@@ -316,12 +316,12 @@ namespace RootMotion.Demos
             action.check_if_life();
             // Each of the three calls adds 0.005 to the pin and muscle weights, so together they
             // raise them by 0.015 after half a second.
-            Invoke("affter" , 0.5f);
-           Invoke("affter" , 0.5f);
-            Invoke("affter" , 0.5f);
+            Invoke("after_hit" , 0.5f);
+           Invoke("after_hit" , 0.5f);
+            Invoke("after_hit" , 0.5f);
         }
 
-        public void affter(){
+        public void after_hit(){
                 float mm_pinWeight =   master.pinWeight ;
             float mm_muscleWeight =   master.muscleWeight ; 
               master.pinWeight = Mathf.Clamp01( mm_pinWeight + 0.005f);
