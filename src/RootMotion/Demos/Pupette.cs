@@ -174,9 +174,9 @@ namespace RootMotion.Demos
  
             Debug.Log("OnLoseBalanceOnLoseBalanceOnLoseBalanceOnLoseBalanceOnLoseBalanceOnLoseBalanceOnLoseBalance ");
 
-            // Clamp01 of 1 is just 1, so losing balance puts pin and muscle weight back to full.
-            master.pinWeight = Mathf.Clamp01(1f);
-            master.muscleWeight = Mathf.Clamp01(1f);
+            // Losing balance puts pin and muscle weight back to full.
+            master.pinWeight = 1f;
+            master.muscleWeight = 1f;
 
         }
 
@@ -219,7 +219,7 @@ namespace RootMotion.Demos
         public void OnMuscleCollision(MuscleCollision mus)
         {
             if(action.fast != null){
-            if(action.fast .onetime != true | action.fast  == null){
+            if(!action.fast.onetime){
             if (mus.collision.transform.root.GetComponent<info>() != null && mus.collision.transform.root.GetComponent<info>() != action){
 
                 Debug.Log(transform.root.name + "Muscle" + mus.collision.transform.root.name + "ff "  + mus.collision.contacts[0].thisCollider.transform.root.name ); 
@@ -245,7 +245,7 @@ namespace RootMotion.Demos
                 }
 
                    // on crée un effet de style sur le point de collision entre les deux meca.
-                    GameObject fx = (GameObject)Instantiate(easy.me.super_obj[ UnityEngine .Random .Range(0 , easy.me.super_obj.Length)], mus.collision.contacts[0].point ,UnityEngine .Random .rotation );
+                    GameObject fx = Instantiate(easy.me.super_obj[ UnityEngine .Random .Range(0 , easy.me.super_obj.Length)], mus.collision.contacts[0].point ,UnityEngine .Random .rotation );
                     Destroy(fx , 5f);
                     Sonman.me.play_sound ( Sonnore.sonhit , mus.collision.contacts[0].point );
 
@@ -322,10 +322,8 @@ namespace RootMotion.Demos
         }
 
         public void after_hit(){
-                float mm_pinWeight =   master.pinWeight ;
-            float mm_muscleWeight =   master.muscleWeight ; 
-              master.pinWeight = Mathf.Clamp01( mm_pinWeight + 0.005f);
-            master.muscleWeight = Mathf.Clamp01(mm_muscleWeight + 0.005f);  
+              master.pinWeight = Mathf.Clamp01(master.pinWeight + 0.005f);
+            master.muscleWeight = Mathf.Clamp01(master.muscleWeight + 0.005f);  
         }
 
         public void send_int(int i){
@@ -395,7 +393,7 @@ namespace RootMotion.Demos
                     Destroy(gg);
                 }
 
-                gg = (GameObject)Instantiate(easy.me.PickObj, action.transform.position, Quaternion.identity);
+                gg = Instantiate(easy.me.PickObj, action.transform.position, Quaternion.identity);
 
             }
 
